@@ -81,6 +81,7 @@ public class MovIA : MonoBehaviour
                 print("Muere IA");
                 anim.SetTrigger("Die");
                 muerto = true;
+                GameManager.instance.PlayerWin(2);
             }
 
             invulnerable = true;

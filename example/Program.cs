@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -27,7 +26,7 @@ public static class Program
         audioManager.counterGo = Clip("CounterGo");
         audioManager.electricity = Clip("Electricity");
         audioManager.longElectricity = Clip("LongElectricity", 20);
-        Object.DontDestroyOnLoad(audio);
+        GameObject.DontDestroyOnLoad(audio);
 
         SceneManager.LoadScene(args.Length > 0 ? int.Parse(args[0]) : 0);
         Engine.Run(0);
@@ -85,7 +84,7 @@ public static class Program
         giroPlato.timeSpin = 5;
         giroPlato.enabled = false;
 
-        // The ray prefabs stay under an inactive object, so that only their copies run.
+        // The ray prefabs stay inactive, so that only their copies run.
         Transform prefabs = New<Transform>("Prefabs");
         prefabs.gameObject.SetActive(false);
         RayoManager rayoManager = New<RayoManager>("RayoManager");

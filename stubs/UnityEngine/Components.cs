@@ -22,13 +22,12 @@ public enum RigidbodyConstraints
 
 public class Rigidbody : Component
 {
-    public float mass = 1;
     public Vector3 velocity;
     public RigidbodyConstraints constraints;
 
     public void AddForce(Vector3 force, ForceMode mode)
     {
-        velocity += force * (1 / mass);
+        velocity += force;
     }
 
     public void MovePosition(Vector3 position)

@@ -75,7 +75,7 @@ public static class Engine
 
     private static Component[] Live() => objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).ToArray();
 
-    private static bool Runs(Component component) => !component.destroyed && component.gameObject.activeInHierarchy && (!(component is Behaviour behaviour) || behaviour.enabled);
+    private static bool Runs(Component component) => !component.destroyed && component.gameObject.activeInHierarchy && (component as Behaviour)?.enabled != false;
 
     private static void Send(string methodName)
     {

@@ -37,7 +37,7 @@ public struct Quaternion
 
     public static Quaternion Euler(Vector3 euler) => new Quaternion { value = Numerics.Quaternion.CreateFromYawPitchRoll(euler.y / Mathf.Rad2Deg, euler.x / Mathf.Rad2Deg, euler.z / Mathf.Rad2Deg) };
 
-    public static Quaternion LookRotation(Vector3 forward) => forward.magnitude < 1E-05f ? identity : Euler(new Vector3(-(float)Math.Asin(forward.normalized.y) * Mathf.Rad2Deg, (float)Math.Atan2(forward.x, forward.z) * Mathf.Rad2Deg, 0));
+    public static Quaternion LookRotation(Vector3 forward) => Euler(new Vector3(-(float)Math.Asin(forward.normalized.y) * Mathf.Rad2Deg, (float)Math.Atan2(forward.x, forward.z) * Mathf.Rad2Deg, 0));
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { value = a.value * b.value };
 

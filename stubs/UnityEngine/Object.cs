@@ -30,7 +30,7 @@ public class Object
         ((GameObject)target).keepOnLoad = true;
     }
 
-    // Copies the hierarchy with each component's public fields; a field that points inside the original points to the copy.
+    // Copies the hierarchy and public fields; those that point inside the original point to the copy.
     public static GameObject Instantiate(GameObject original, Transform parent)
     {
         Dictionary<Object, Object> copies = new();

@@ -64,6 +64,9 @@ public class GameTests
         string text = Start(2, "wait 5.5", "wait 3", "wait 13.2");
         Assert.Matches("collider off line \\(-9.0, 0.5, 0.0\\)\\((?!-?0.0, 0.5)[^)]*\\)\\(9.0, 0.5, 0.0\\) of 11 points, alpha 0", text);
         Assert.Matches("Clone\\)[^\n]* speed (0.[5-9]|1.[0-4])\\d\n  Rayo [^\n]*collider on(.|\n)*plays: Electricity\nSound stops: LongElectricity", text);
+        Find<RayoManager>("RayoManager").raysPrefabs[0] = null;
+        Program.Command("wait 30");
+        Assert.NotNull(GameObject.Find("Rayo"));
     }
 
     [Fact]

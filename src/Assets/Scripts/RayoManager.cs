@@ -35,6 +35,10 @@ public class RayoManager : MonoBehaviour
             Instantiate(raysPrefabs[rand], transform);
             TheAudioManager.instance.PlayElectricity();
         }
+        else
+        {
+            Invoke("CreateWave", 0f);
+        }
     }
 
     public int SelectAttack()

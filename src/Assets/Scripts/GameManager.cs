@@ -89,10 +89,10 @@ public class GameManager : MonoBehaviour
             {
                 countDownText.text = 1.ToString();
 
-                if (!TheAudioManager.instance.sfx.isPlaying && threeTrue)
+                if (!TheAudioManager.instance.sfx.isPlaying && oneTrue)
                 {
                     TheAudioManager.instance.PlayCounterNumber();
-                    threeTrue = false;
+                    oneTrue = false;
                 }
             }
             else if (countDownTimer < 2)
@@ -109,10 +109,10 @@ public class GameManager : MonoBehaviour
             {
                 countDownText.text = 3.ToString();
 
-                if (!TheAudioManager.instance.sfx.isPlaying && oneTrue)
+                if (!TheAudioManager.instance.sfx.isPlaying && threeTrue)
                 {
                     TheAudioManager.instance.PlayCounterNumber();
-                    oneTrue = false;
+                    threeTrue = false;
                 }
             }
 

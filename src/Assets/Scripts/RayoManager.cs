@@ -43,8 +43,6 @@ public class RayoManager : MonoBehaviour
 
     public int SelectAttack()
     {
-        int raysLength = raysPrefabs.Length;
-        
-        return Random.Range(0, raysLength);
+        return Random.Range(0, raysPrefabs.Length);
     }
 }

@@ -6,14 +6,14 @@ public class JumperControl : MonoBehaviour
     public float forceMagnitude;
     public Rigidbody rb;
 
-    public bool mierda;
+    public bool canChangeZ;
     public Vector3 zChange;
 
     private void Awake()
     {
         rb = GetComponent<Rigidbody>();
 
-        mierda = true;
+        canChangeZ = true;
 
         zChange = new Vector3(0.0f, 0.0f, -10.0f);
     }
@@ -25,11 +25,11 @@ public class JumperControl : MonoBehaviour
             rb.AddForce(Vector3.up * forceMagnitude, ForceMode.Impulse);
         }
 
-        if(Input.GetKeyDown(KeyCode.A) && mierda)
+        if(Input.GetKeyDown(KeyCode.A) && canChangeZ)
         {
             transform.position += zChange;
 
-            mierda = false;
+            canChangeZ = false;
         }
     }
 }

@@ -121,7 +121,7 @@ public static class Program
     private static GameObject RayPrefab(Transform prefabs, float clipLength)
     {
         RayBehaviour ray = New<RayBehaviour>("Ray" + clipLength, prefabs);
-        ray.magicCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(3, 1));
+        ray.fadeInCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(3, 1));
         ray.minDifficulty = 0.5f;
         ray.maxDifficulty = 1.5f;
         Animator animator = ray.gameObject.AddComponent<Animator>();

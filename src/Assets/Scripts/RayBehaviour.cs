@@ -5,12 +5,12 @@ public class RayBehaviour : MonoBehaviour
     public Animator animator;
     public RayoManager rm;
 
-    public AnimationCurve magicCurve;
+    public AnimationCurve fadeInCurve;
 
     public float timeInterval;
     public float minDifficulty, maxDifficulty;
 
-    public float magicTimer;
+    public float fadeInTimer;
 
     void Awake()
     {
@@ -22,7 +22,7 @@ public class RayBehaviour : MonoBehaviour
 
         animator.speed = 0;
 
-        magicTimer = 0;
+        fadeInTimer = 0;
 
         Collider[] colliders = GetComponentsInChildren<Collider>(); //Para desactivar los colliders del rayo y que no de error (espera a que empiece).
 
@@ -37,17 +37,17 @@ public class RayBehaviour : MonoBehaviour
     {
         if(animator.speed == 0)
         {
-            magicTimer += Time.deltaTime;
+            fadeInTimer += Time.deltaTime;
 
             LineRenderer[] renderers = GetComponentsInChildren<LineRenderer>();
 
             for (int i = 0; i < renderers.Length; i++)
             {
-                renderers[i].startColor = new Color(1, 1, 1, magicCurve.Evaluate(magicTimer));
-                renderers[i].endColor = new Color(1, 1, 1, magicCurve.Evaluate(magicTimer));
+                renderers[i].startColor = new Color(1, 1, 1, fadeInCurve.Evaluate(fadeInTimer));
+                renderers[i].endColor = new Color(1, 1, 1, fadeInCurve.Evaluate(fadeInTimer));
             }
             
-            if(magicTimer > 3)
+            if(fadeInTimer > 3)
             {
                 Collider[] colliders = GetComponentsInChildren<Collider>();
     
